@@ -3,14 +3,9 @@ using System.Linq;
 using System.Xml; 
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -140,7 +135,7 @@ namespace FoxLevelEditor
                     case "FlipVertically":
                         LevelData.effects.Add(SpriteEffects.FlipVertically);
                         break;
-                    case "FlipHorizontally|FlipVertically":
+                    case "FlipHorizontally, FlipVertically":
                         LevelData.effects.Add(SpriteEffects.FlipHorizontally | SpriteEffects.FlipVertically);
                         break;
                 }
