@@ -26,7 +26,9 @@ namespace Microsoft.Xna.Framework
         public GameWindow Window { get; private set; }
 
         /// <summary>
-        /// Opens the game window, then runs Update and Draw sixty times a second on this thread until Exit.
+        /// Creates the game window, then runs Update and Draw sixty times a second on this thread until Exit.
+        /// The window is not shown: here the game presents into another control, and a window manager would
+        /// map a shown window again after Game1 hides it.
         /// </summary>
         public void Run()
         {
@@ -54,7 +56,7 @@ namespace Microsoft.Xna.Framework
                 }
             };
             timer.Start();
-            Application.Run(form);
+            Application.Run();
             UnloadContent();
             if (failure != null)
                 throw new InvalidOperationException("The game loop failed.", failure);
@@ -64,6 +66,7 @@ namespace Microsoft.Xna.Framework
         {
             timer.Stop();
             form.Close();
+            Application.ExitThread();
         }
 
         protected virtual void Initialize()
