@@ -183,7 +183,8 @@ namespace FoxLevelEditor
             this.Controls.Add(this.toolStrip1);
             this.Name = "FoxLevelEditor";
             this.Text = "Fox Level Editor";
-            this.Shown += new System.EventHandler(this.FoxLevelEditor_Shown);
+            this.Shown += new System.EventHandler(this.FoxLevelEditor_ShownOrActivated);
+            this.Activated += new System.EventHandler(this.FoxLevelEditor_ShownOrActivated);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FoxLevelEditor_FormClosing);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();

@@ -18,10 +18,11 @@ namespace FoxLevelEditor
         }
 
         /// <summary>
-        /// panel1 takes its place on screen only once the window is shown: SizeChanged then tells those who
-        /// follow panel1 (Game1's game window) where it lies and how large it is.
+        /// panel1 takes its place on screen only once the window is shown, and under a window manager once that
+        /// has framed and activated it: SizeChanged then tells those who follow panel1 (Game1's game window)
+        /// where it lies and how large it is.
         /// </summary>
-        private void FoxLevelEditor_Shown(object sender, EventArgs e)
+        private void FoxLevelEditor_ShownOrActivated(object sender, EventArgs e)
         {
             OnSizeChanged(e);
         }
