@@ -37,7 +37,7 @@ namespace FoxLevelEditor
         {
             using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
+                if (dialog.ShowDialog(this) == DialogResult.OK && Directory.Exists(dialog.SelectedPath))
                     OpenAssets(dialog.SelectedPath);
             }
         }
