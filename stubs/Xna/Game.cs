@@ -35,7 +35,8 @@ namespace Microsoft.Xna.Framework
             form = new Form { ClientSize = new System.Drawing.Size(graphicsDeviceManager.PreferredBackBufferWidth, graphicsDeviceManager.PreferredBackBufferHeight) };
             Window = new GameWindow(form);
             Mouse.window = form;
-            Application.AddMessageFilter(new InputMessages());
+            InputMessages input = new InputMessages();
+            Application.AddMessageFilter(input);
             Initialize();
             Stopwatch clock = Stopwatch.StartNew();
             TimeSpan last = TimeSpan.Zero;
@@ -57,6 +58,7 @@ namespace Microsoft.Xna.Framework
             };
             timer.Start();
             Application.Run();
+            Application.RemoveMessageFilter(input);
             UnloadContent();
             if (failure != null)
                 throw new InvalidOperationException("The game loop failed.", failure);

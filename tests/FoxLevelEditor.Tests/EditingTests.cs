@@ -104,13 +104,14 @@ namespace FoxLevelEditor.Tests
         }
 
         [Fact]
-        public void CameraAxisLockAndLevelKeys()
+        public void CameraAxisLockLevelKeysAndLeavingAsksFirst()
         {
             WriteTexture("brick", 32, 32, System.Drawing.Color.Red);
             using (Editor editor = new Editor())
             editor.Play(() =>
             {
-                Assert.Equal(editor.Ui(() => new Microsoft.Xna.Framework.Rectangle(editor.Form.panel1.PointToScreen(System.Drawing.Point.Empty).X, editor.Form.panel1.PointToScreen(System.Drawing.Point.Empty).Y, editor.Form.panel1.Width, editor.Form.panel1.Height)), editor.Ui(() => editor.Window.ClientBounds));
+                Assert.Equal(editor.Ui(() => new[] { editor.Form.panel1.PointToScreen(System.Drawing.Point.Empty).X, editor.Form.panel1.PointToScreen(System.Drawing.Point.Empty).Y, editor.Form.panel1.Width, editor.Form.panel1.Height }),
+                    editor.Ui(() => new[] { editor.Window.ClientBounds.X, editor.Window.ClientBounds.Y, editor.Window.ClientBounds.Width, editor.Window.ClientBounds.Height }));
                 Assert.Equal(System.Drawing.Color.CornflowerBlue.ToArgb(), editor.Pixel(903, 300).ToArgb());
 
                 editor.MoveTo(400, 300);
@@ -149,6 +150,13 @@ namespace FoxLevelEditor.Tests
                     Hold(editor, "l " + keys[i], () => { });
                     Assert.Equal(texts[i], editor.Ui(() => editor.Form.toolStripStatusLabel.Text));
                 }
+
+                editor.Ui(() => temp.changflag = true);
+                editor.Form.BeginInvoke((System.Action)editor.Form.Close);
+                editor.Frames(10);
+                System.Drawing.Rectangle question = editor.Ui(() => Application.OpenForms.Cast<Form>().Single(form => form != editor.Form).Bounds);
+                System.Diagnostics.Process.Start("xdotool", "mousemove " + (question.X + question.Width / 2) + " " + (question.Y + question.Height / 2) + " key Return").WaitForExit();
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => editor.Form.IsDisposed, 60000));
             });
         }
     }

@@ -80,7 +80,7 @@ namespace FoxLevelEditor.Tests
         internal void Play(Action script)
         {
             Exception failure = null;
-            Task.Run(() =>
+            Task driving = Task.Run(() =>
             {
                 try
                 {
@@ -93,14 +93,16 @@ namespace FoxLevelEditor.Tests
                 }
                 finally
                 {
-                    Ui(() =>
-                    {
-                        temp.changflag = false;
-                        Form.Close();
-                    });
+                    if (!Form.IsDisposed)
+                        Ui(() =>
+                        {
+                            temp.changflag = false;
+                            Form.Close();
+                        });
                 }
             });
             Run();
+            driving.Wait();
             if (failure != null)
                 throw new Exception("The script failed.", failure);
         }
