@@ -79,12 +79,12 @@ namespace Microsoft.Xna.Framework.Input
 
         /// <summary>
         /// The position relative to the game window's client area; the buttons count only while the mouse is
-        /// with the game window or the control that the game presents into, not with another window or a dialog.
+        /// with the window that the game presents into (Present records it), not with another window or a dialog.
         /// </summary>
         public static MouseState GetState()
         {
             System.Drawing.Point point = window != null ? window.PointToClient(Control.MousePosition) : Control.MousePosition;
-            bool ours = window != null && (InputMessages.MouseWindow == view || InputMessages.MouseWindow == window.Handle);
+            bool ours = window != null && InputMessages.MouseWindow == view;
             MouseButtons buttons = ours ? Control.MouseButtons : MouseButtons.None;
             return new MouseState
             {
