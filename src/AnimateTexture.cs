@@ -22,17 +22,18 @@ namespace FoxLevelEditor
         int framesPerRow;
         int frameWidth = 0;
         int frameHeight = 0;
+        int horizontalSpace, verticalSpace;
 
         /// <summary>
         /// Turns a frame index into its cell on the sheet, reading left to right and then top to
-        /// bottom; with 4 frames per row, frame 6 gives column 2, row 1, so x = 2 * frameWidth and
-        /// y = frameHeight.
+        /// bottom, stepping over the spacing after each frame; with 4 frames per row, frame 6 gives
+        /// column 2, row 1, so x = 2 * (frameWidth + horizontalSpace) and y = frameHeight + verticalSpace.
         /// </summary>
         Rectangle GetFrameRectangle(int _frameNumber)
         {
             
-            return new Rectangle((_frameNumber % framesPerRow) * frameWidth, 
-                (_frameNumber / framesPerRow) * frameHeight, frameWidth, frameHeight);
+            return new Rectangle((_frameNumber % framesPerRow) * (frameWidth + horizontalSpace), 
+                (_frameNumber / framesPerRow) * (frameHeight + verticalSpace), frameWidth, frameHeight);
         }
 
         
@@ -46,6 +47,8 @@ namespace FoxLevelEditor
             spriteTexture = _texture2D;
             frameWidth = _frameWidth;
             frameHeight = _frameHeight;
+            horizontalSpace = _horizontalSpace;
+            verticalSpace = _verticalSpace;
             // Integer division drops any partial frame at the right edge; for example, a
             // 256-pixel-wide sheet with 60-pixel frames and 4-pixel spacing gives 256 / 64 = 4
             // frames per row.

@@ -108,7 +108,8 @@ namespace FoxLevelEditor
             if (temp.AssetName == "")
                 temp.AssetName = Name;
             if (GraphicsDevice != null)
-            return tex = Texture2D.FromStream(GraphicsDevice, File.OpenRead(temp.AssetName));
+            using (Stream stream = File.OpenRead(temp.AssetName))
+                return tex = Texture2D.FromStream(GraphicsDevice, stream);
             return null;
         }
 
@@ -283,6 +284,7 @@ namespace FoxLevelEditor
                     LevelData.texture.RemoveAt(LevelData.texture.Count - 1);
                     LevelData.effects.RemoveAt(LevelData.effects.Count - 1);
                     LevelData.Physics.RemoveAt(LevelData.Physics.Count - 1);
+                    if (temp.rt == LevelData.position.Count) temp.rt = -1;
                 }
             }
             #endregion 
@@ -298,7 +300,7 @@ namespace FoxLevelEditor
                         ms.Y - temp.y >= LevelData.position[i].Y &&
                         ms.Y - temp.y <= LevelData.position[i].Y + LevelData.texture[i].Height)
                     {
-                        if (LevelData.texture[i].Name.Substring(0, 3) != "bkg")
+                        if (!LevelData.texture[i].Name.StartsWith("bkg"))
                         {
                             temp.changflag = true;
                             LevelData.texture.RemoveAt(i);
@@ -365,6 +367,7 @@ namespace FoxLevelEditor
             if (Mouse.GetState().LeftButton == ButtonState.Pressed & prevbutton.LeftButton == ButtonState.Released)
             {
                 MouseState ms = Mouse.GetState();
+                temp.rt = -1;
                 for (int i = LevelData.position.Count() - 1; i >= 0; i--)
                 {
                     if (temp.tmpoint == Vector2.Zero &&
@@ -374,7 +377,7 @@ namespace FoxLevelEditor
                         ms.Y - temp.y >= LevelData.position[i].Y &&
                         ms.Y - temp.y <= LevelData.position[i].Y + LevelData.texture[i].Height)
                     {
-                        if (LevelData.texture[i].Name.Substring(0, 3) != "bkg")
+                        if (!LevelData.texture[i].Name.StartsWith("bkg"))
                         {
                             temp.tmpoint = new Vector2(ms.X - temp.x, ms.Y - temp.y) - LevelData.position[i];
                             temp.rt = i;
@@ -410,7 +413,7 @@ namespace FoxLevelEditor
                         ms.Y - temp.y >= LevelData.position[i].Y &&
                         ms.Y - temp.y <= LevelData.position[i].Y + LevelData.texture[i].Height)
                     {
-                        if (LevelData.texture[i].Name.Substring(0, 3) != "bkg")
+                        if (!LevelData.texture[i].Name.StartsWith("bkg"))
                         {
                             LevelData.texture.Add(LevelData.texture[i]);
                             LevelData.position.Add(LevelData.position[i]);

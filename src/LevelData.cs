@@ -146,11 +146,11 @@ namespace FoxLevelEditor
             for (int i = 0; i <= binary.Count()-1; i++)
             {
                 // XOR with 0xFF inverts every bit, which undoes ToBinary, and the bytes are then
-                // decoded as ASCII.
+                // decoded as UTF-8, as SaveXml wrote them.
                 binary[i] = (byte)(binary[i] ^ 0xFF);
             }
 
-            return Encoding.ASCII.GetString(binary);
+            return Encoding.UTF8.GetString(binary);
             }
      
        

@@ -41,10 +41,20 @@ namespace FoxLevelEditor.Tests
         {
             WriteTexture("brick", 32, 32, System.Drawing.Color.Red);
             WriteTexture("bkgsky", 32, 32, System.Drawing.Color.Blue);
+            WriteTexture("z", 32, 32, System.Drawing.Color.Green);
             using (Editor editor = new Editor())
             editor.Play(() =>
             {
                 editor.Ui(() => editor.Form.OpenAssets(Folder.TrimEnd('/')));
+                Pick(editor, 2);
+                editor.Drag(700, 100, 700, 100);
+                Hold(editor, "p r", () => { });
+                Hold(editor, "c", () => editor.Drag(710, 110, 760, 110));
+                Hold(editor, "d", () => editor.Drag(760, 110, 760, 110));
+                editor.Drag(710, 110, 720, 110);
+                Assert.Equal(new[] { new Vector2(710, 100) }, LevelData.position);
+                Hold(editor, "d", () => editor.Drag(720, 110, 720, 110));
+                Assert.Empty(LevelData.position);
                 Pick(editor, 1);
                 editor.Drag(100, 100, 170, 140);
                 Assert.Equal(new[] { new Vector2(100, 100), new Vector2(132, 100), new Vector2(164, 100), new Vector2(100, 132), new Vector2(132, 132), new Vector2(164, 132) }, LevelData.position);
@@ -95,7 +105,10 @@ namespace FoxLevelEditor.Tests
                 Assert.Equal(LevelData.PhysicsMode.Static, LevelData.Physics[0]);
                 Assert.Equal(editor.Statictx.Bitmap.GetPixel(0, 0), editor.Pixel(607, 207));
 
+                editor.MoveTo(142, 510);
+                editor.X("mousedown 1");
                 Hold(editor, "ctrl z", () => { });
+                editor.X("mouseup 1");
                 Assert.Equal(11, LevelData.texture.Count);
                 Assert.Equal(11, LevelData.effects.Count);
                 Assert.Equal(11, LevelData.Physics.Count);

@@ -49,6 +49,7 @@ namespace FoxLevelEditor.Tests
             LevelData.Physics.Clear();
 
             game.LevelTexturetable(temp.LevelList[0]);
+            File.Open(Folder + "brick.png", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
 
             Assert.Equal(new[] { "brick", "grass", "brick", "grass" }, LevelData.texture.Select(t => t.Name));
             Assert.Equal(new[] { 32, 16, 32, 16 }, LevelData.texture.Select(t => t.Width));
@@ -60,21 +61,21 @@ namespace FoxLevelEditor.Tests
         [Fact]
         public void AnimationAdvancesWithGameTimeWrapsAndDrawsTheCurrentCellCentred()
         {
-            using (System.Drawing.Bitmap sheet = new System.Drawing.Bitmap(20, 20))
+            using (System.Drawing.Bitmap sheet = new System.Drawing.Bitmap(30, 30))
             {
                 using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(sheet))
                 {
                     graphics.FillRectangle(System.Drawing.Brushes.Red, 0, 0, 10, 10);
-                    graphics.FillRectangle(System.Drawing.Brushes.Lime, 10, 0, 10, 10);
-                    graphics.FillRectangle(System.Drawing.Brushes.Blue, 0, 10, 10, 10);
-                    graphics.FillRectangle(System.Drawing.Brushes.Yellow, 10, 10, 10, 10);
+                    graphics.FillRectangle(System.Drawing.Brushes.Lime, 15, 0, 10, 10);
+                    graphics.FillRectangle(System.Drawing.Brushes.Blue, 0, 20, 10, 10);
+                    graphics.FillRectangle(System.Drawing.Brushes.Yellow, 15, 20, 10, 10);
                 }
                 sheet.Save(Folder + "sheet.png", System.Drawing.Imaging.ImageFormat.Png);
             }
             Game1 game = new Game1();
             SpriteBatch batch = new SpriteBatch(game.GraphicsDevice);
             AnimateTexture animation = new AnimateTexture();
-            animation.LoadSprite(Load(game, "sheet"), 50, 50, 3, 10, 10, 0, 0, 10);
+            animation.LoadSprite(Load(game, "sheet"), 50, 50, 3, 10, 10, 5, 10, 10);
             Func<double, DrawingColor> drawnAfter = seconds =>
             {
                 animation.Update(new GameTime(TimeSpan.FromSeconds(seconds)));
