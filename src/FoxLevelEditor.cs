@@ -62,7 +62,7 @@ namespace FoxLevelEditor
             if (TexturesListView.SelectedItems.Count == 0)
                 return;
             temp.AssetName = temp.listveiwpath + TexturesListView.SelectedItems[0].Text + ".png";
-            temp.Flag = true;
+            temp.AssetPicked = true;
         }
         #endregion
 

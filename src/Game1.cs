@@ -284,7 +284,7 @@ namespace FoxLevelEditor
                     LevelData.texture.RemoveAt(LevelData.texture.Count - 1);
                     LevelData.effects.RemoveAt(LevelData.effects.Count - 1);
                     LevelData.Physics.RemoveAt(LevelData.Physics.Count - 1);
-                    if (temp.rt == LevelData.position.Count) temp.rt = -1;
+                    if (temp.SelectedObjectIndex == LevelData.position.Count) temp.SelectedObjectIndex = -1;
                 }
             }
             #endregion 
@@ -367,10 +367,10 @@ namespace FoxLevelEditor
             if (Mouse.GetState().LeftButton == ButtonState.Pressed & prevbutton.LeftButton == ButtonState.Released)
             {
                 MouseState ms = Mouse.GetState();
-                temp.rt = -1;
+                temp.SelectedObjectIndex = -1;
                 for (int i = LevelData.position.Count() - 1; i >= 0; i--)
                 {
-                    if (temp.tmpoint == Vector2.Zero &&
+                    if (temp.DragOffset == Vector2.Zero &&
                         temp.CourseTexture == null &&
                         ms.X - temp.x >= LevelData.position[i].X &&
                         ms.X - temp.x <= LevelData.position[i].X + LevelData.texture[i].Width &&
@@ -379,26 +379,26 @@ namespace FoxLevelEditor
                     {
                         if (!LevelData.texture[i].Name.StartsWith("bkg"))
                         {
-                            temp.tmpoint = new Vector2(ms.X - temp.x, ms.Y - temp.y) - LevelData.position[i];
-                            temp.rt = i;
+                            temp.DragOffset = new Vector2(ms.X - temp.x, ms.Y - temp.y) - LevelData.position[i];
+                            temp.SelectedObjectIndex = i;
                             break;
                         }
                     }
-                    else temp.rt = -1;
+                    else temp.SelectedObjectIndex = -1;
                 }
             }
             if (Mouse.GetState().LeftButton == ButtonState.Pressed)
             {
                 MouseState ms = Mouse.GetState();
-                if (temp.rt != -1)
+                if (temp.SelectedObjectIndex != -1)
                 {
                     temp.changflag = true;
-                    LevelData.position[temp.rt] = new Vector2(ms.X - temp.x, ms.Y - temp.y) - temp.tmpoint;
+                    LevelData.position[temp.SelectedObjectIndex] = new Vector2(ms.X - temp.x, ms.Y - temp.y) - temp.DragOffset;
                 }
             }
             else if (Mouse.GetState().LeftButton == ButtonState.Released)
             {
-                temp.tmpoint = Vector2.Zero;
+                temp.DragOffset = Vector2.Zero;
             }
             #endregion
             #region Copy
@@ -419,7 +419,7 @@ namespace FoxLevelEditor
                             LevelData.position.Add(LevelData.position[i]);
                             LevelData.effects.Add(LevelData.effects[i]);
                             LevelData.Physics.Add(LevelData.Physics[i]);
-                            temp.rt = LevelData.position.Count() - 1;
+                            temp.SelectedObjectIndex = LevelData.position.Count() - 1;
                             break;
                         }
                     }
@@ -506,10 +506,10 @@ namespace FoxLevelEditor
                 }
             }
 
-            if (temp.AssetName != "" && temp.Flag == true)
+            if (temp.AssetName != "" && temp.AssetPicked == true)
             {
                 temp.CourseTexture = loadTexture(temp.AssetName);
-                temp.Flag = false;
+                temp.AssetPicked = false;
             }
             #endregion
             MForm.MousPosLbl.Text = "Mouse:[ " + Mouse.GetState().X + " , " + Mouse.GetState().Y + " ] >-< Camera:[ " + temp.x * -1 + " , " + temp.y * -1 + " ]";

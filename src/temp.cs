@@ -12,7 +12,7 @@ namespace FoxLevelEditor
         public static string AssetName = "";
         public static string listveiwpath = "";
         public static string PathAsset="";
-        public static bool Flag=false;
+        public static bool AssetPicked=false;
         public static bool mouseOverGameScreen = false;
         public  static int x = 0;
         public static int y=0;
@@ -25,8 +25,8 @@ namespace FoxLevelEditor
        
         internal static List<string> LevelList = new List<string>();
         public static Texture2D CourseTexture;
-        internal static int rt = -1;
-        internal static Microsoft.Xna.Framework.Vector2 tmpoint = Microsoft.Xna.Framework.Vector2.Zero;
+        internal static int SelectedObjectIndex = -1;
+        internal static Microsoft.Xna.Framework.Vector2 DragOffset = Microsoft.Xna.Framework.Vector2.Zero;
         /// <summary>
         /// Needs LevelList to already contain an entry at CurrentLevelNumber, and it needs
         /// position, effects and Physics to have at least as many entries as texture, because all

@@ -144,7 +144,7 @@ namespace FoxLevelEditor.Tests
                 Hold(editor, "shift", () => editor.MoveTo(500, 350));
                 Assert.Equal(new[] { 450, 350 }, editor.Ui(() => new[] { Mouse.GetState().X, Mouse.GetState().Y }));
 
-                editor.Ui(() => { temp.AssetName = Folder + "brick.png"; temp.Flag = true; });
+                editor.Ui(() => { temp.AssetName = Folder + "brick.png"; temp.AssetPicked = true; });
                 editor.Frames(3);
                 int width = editor.Ui(() => editor.Form.panel1.Width), height = editor.Ui(() => editor.Form.panel1.Height);
                 int[][] edges = { new[] { 10, 300, 1, 0 }, new[] { width - 10, 300, -1, 0 }, new[] { 400, 10, 0, 1 }, new[] { 400, height - 10, 0, -1 } };

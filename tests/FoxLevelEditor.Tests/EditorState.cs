@@ -27,11 +27,11 @@ namespace FoxLevelEditor.Tests
         {
             Directory.CreateDirectory(Folder);
             temp.AssetName = temp.listveiwpath = "";
-            temp.Flag = temp.changflag = temp.mouseOverGameScreen = false;
+            temp.AssetPicked = temp.changflag = temp.mouseOverGameScreen = false;
             temp.x = temp.y = temp.SelectedLevelNumberShow = 0;
             temp.CurrentLevelNumber = 1;
-            temp.rt = -1;
-            temp.tmpoint = Vector2.Zero;
+            temp.SelectedObjectIndex = -1;
+            temp.DragOffset = Vector2.Zero;
             temp.CourseTexture = null;
             temp.AssetNameList.Clear();
             temp.LevelList.Clear();

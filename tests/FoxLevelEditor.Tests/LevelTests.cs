@@ -123,7 +123,7 @@ namespace FoxLevelEditor.Tests
             Assert.Equal(new[] { "brick", "grass" }, temp.AssetNameList);
             Assert.Equal(new[] { "brick", "grass" }, form.TexturesListView.Items.Cast<System.Windows.Forms.ListViewItem>().Select(item => item.Text));
             Assert.Equal(Folder + "grass.png", temp.AssetName);
-            Assert.True(temp.Flag);
+            Assert.True(temp.AssetPicked);
         }
 
         [Fact]
