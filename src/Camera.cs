@@ -8,14 +8,14 @@ namespace FoxLevelEditor
 {
     public static class Camera
     {
-        public static Matrix CameraMatrix(int X, int Y, float scall, float vibration)
+        public static Matrix CameraMatrix(int X, int Y, float scale, float vibration)
         {
-            return Matrix.CreateTranslation(new Vector3(X, Y, 0)) * Matrix.CreateScale(scall) * Matrix.CreateRotationZ(vibration);
+            return Matrix.CreateTranslation(new Vector3(X, Y, 0)) * Matrix.CreateScale(scale) * Matrix.CreateRotationZ(vibration);
            
         }
-        public static Matrix CameraMatrix(int X, int Y, float scall)
+        public static Matrix CameraMatrix(int X, int Y, float scale)
         {
-            return     Matrix.CreateTranslation(new Vector3(X, Y, 0)) * Matrix.CreateScale(scall) ;
+            return     Matrix.CreateTranslation(new Vector3(X, Y, 0)) * Matrix.CreateScale(scale) ;
             
         }
     }

@@ -33,7 +33,7 @@ namespace FoxLevelEditor
         System.Drawing.Point temppos;
         int xStart = 0;
         int yStart = 0;
-        float z = 1f;
+        float zoom = 1f;
         int rand = 0, randTemp = 1;
         int YPos = Mouse.GetState().Y, XPos = Mouse.GetState().X; 
 
@@ -441,7 +441,7 @@ namespace FoxLevelEditor
                 int y = height / temp.CourseTexture.Height;
                 if (x < 0) x *= -1;
                 if (y < 0) y *= -1;
-                int i = xStart;
+                int rowStart = xStart;
                 for (int j = 0; j < y + 1; j++)
                 {
                     for (int k = 0; k < x + 1; k++)
@@ -502,7 +502,7 @@ namespace FoxLevelEditor
                         yStart += temp.CourseTexture.Height;
                     else
                         yStart -= temp.CourseTexture.Height;
-                    xStart = i;
+                    xStart = rowStart;
                 }
             }
 
@@ -517,7 +517,7 @@ namespace FoxLevelEditor
             PrevKey = Keyboard.GetState();
             if (Keyboard.GetState().IsKeyDown(Keys.X))
             {
-                z = 0.35f;
+                zoom = 0.35f;
             }
             
             base.Update(gameTime);
@@ -528,7 +528,7 @@ namespace FoxLevelEditor
             GraphicsDevice.Clear(Color.CornflowerBlue);
             
 
-            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, Camera.CameraMatrix(temp.x, temp.y,z));            
+            spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, Camera.CameraMatrix(temp.x, temp.y,zoom));            
 
             for (int i = 0; i < LevelData.texture.Count; i++)
             {
@@ -598,7 +598,7 @@ namespace FoxLevelEditor
             #endregion
             spriteBatch.Draw(Cursor, new Vector2(Mouse.GetState().X - temp.x, Mouse.GetState().Y - temp.y), Color.White);
             spriteBatch.End();
-            z = 1f;
+            zoom = 1f;
             temppos = MForm.panel1.AutoScrollPosition;
             base.Draw(gameTime);
             GraphicsDevice.Present(null, null, MForm.panel1.Handle);
