@@ -57,7 +57,7 @@ namespace FoxLevelEditor
             framesPerSec = _framesPerSec;
             // At 10 frames per second each frame lasts 0.1 seconds; a framesPerSec of zero makes
             // this infinity, so the frame never advances.
-            timePerFrame = (float)1 / framesPerSec;
+            timePerFrame = 1f / framesPerSec;
             currentFrame = 0;
             totalElapsed = 0;
             spriteOrigin = new Vector2((frameWidth / 2) , (frameHeight / 2));

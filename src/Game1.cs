@@ -87,8 +87,7 @@ namespace FoxLevelEditor
 
         void gform_Shown(object sender, EventArgs e)
         {
-            var senderAsForm = (System.Windows.Forms.Form)sender;
-            senderAsForm.Hide();
+            ((System.Windows.Forms.Form)sender).Hide();
         }
 
        
@@ -163,9 +162,7 @@ namespace FoxLevelEditor
         protected override void Update(GameTime gameTime)
 
         {
-            GamePadState Gamepad = GamePad.GetState(PlayerIndex.One);
-            GamePadButtons buttons = Gamepad.Buttons;
-            if (buttons.Back == ButtonState.Pressed)
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
                 this.Exit();
             #region Drag to screen Function
             if (temp.mouseOverGameScreen)
